@@ -35,7 +35,7 @@ public class UIGlobalShareScript : MonoBehaviour
 
     void ShareButtonDown()
     {
-
+        new NativeShare().SetText("My best score is " + SaveDataManager.data.highScore + "!").Share();
     }
 
     void CloseButtonDown()
