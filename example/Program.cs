@@ -82,13 +82,9 @@ public class Program
             {
                 continue;
             }
-            if (b is Text)
+            if (b is Text || b is TextMeshProUGUI)
             {
-                Console.WriteLine(b.name + ": " + ((Text)b).text);
-            }
-            if (b is TextMeshProUGUI)
-            {
-                Console.WriteLine(b.name + ": " + ((TextMeshProUGUI)b).text);
+                Console.WriteLine(b.name + ": " + (b is Text ? ((Text)b).text : ((TextMeshProUGUI)b).text));
             }
             if (b is Image && ((Image)b).sprite != null && b.GetComponent<Button>() == null)
             {
@@ -142,7 +138,7 @@ public class Program
         ui.audioSource = controller.AddComponent<AudioSource>();
         ui.clickSound = new AudioClip { name = "click" };
         ui.negativeSound = new AudioClip { name = "negative" };
-        game.background = Ui("Background", null).AddComponent<Image>();
+        game.background = Add<Image>("Background", null);
 
         Obj("Ground", null, 0, -126.9f, "Ground").AddComponent<BoxCollider>().size = new Vector3(800, 20, 10);
         Anim(Obj("Shadow", null, 0, -110, "Shadow"), "shadow_idle", "shadow_mengecil", "shadow_membesar");
@@ -248,8 +244,8 @@ public class Program
         powerups.powerupDescText = Txt("PowerupDesc", page, "");
         powerups.powerupBuyButton = Btn("BuyButton", page);
         powerups.powerupUnlockButton = Btn("UnlockButton", page);
-        powerups.powerupArrowSelected = Ui("PowerupArrow", page).AddComponent<Image>();
-        powerups.uiBackground = Ui("ShopBackground", page).AddComponent<Image>();
+        powerups.powerupArrowSelected = Add<Image>("PowerupArrow", page);
+        powerups.uiBackground = Add<Image>("ShopBackground", page);
         powerups.backgroundButtonList = new UIShopBackgroundButtonController[3];
         foreach (BackgroundType type in Enum.GetValues(typeof(BackgroundType)))
         {
@@ -264,10 +260,10 @@ public class Program
         characters.charCebolButton = CharacterButton(CharacterType.cebol, page);
         characters.charLeftAnimated = Anim(Ui("CharLeft", page));
         characters.charRightAnimated = Anim(Ui("CharRight", page));
-        characters.charPortraitLeft = Ui("PortraitLeft", page, -200).AddComponent<Image>();
-        characters.charPortraitRight = Ui("PortraitRight", page, 240).AddComponent<Image>();
-        characters.charNameLeft = Ui("NameLeft", page).AddComponent<Image>();
-        characters.charNameRight = Ui("NameRight", page).AddComponent<Image>();
+        characters.charPortraitLeft = Add<Image>("PortraitLeft", page, -200);
+        characters.charPortraitRight = Add<Image>("PortraitRight", page, 240);
+        characters.charNameLeft = Add<Image>("NameLeft", page);
+        characters.charNameRight = Add<Image>("NameRight", page);
         shop.SetActive(false);
 
         GameObject gemShop = Ui("GemShop", null);
@@ -284,9 +280,9 @@ public class Program
         // popups, tutorial, dark layer, achievement
         GameObject popup = Ui("ShopPopup", null);
         ui.uiShopPopup = popup.AddComponent<UIShopPopup>();
-        ui.uiShopPopup.descText = Ui("PopupDesc", popup).AddComponent<TextMeshProUGUI>();
-        ui.uiShopPopup.orText = Ui("PopupOr", popup).AddComponent<TextMeshProUGUI>();
-        ui.uiShopPopup.priceText = Ui("PopupPrice", popup).AddComponent<TextMeshProUGUI>();
+        ui.uiShopPopup.descText = Add<TextMeshProUGUI>("PopupDesc", popup);
+        ui.uiShopPopup.orText = Add<TextMeshProUGUI>("PopupOr", popup);
+        ui.uiShopPopup.priceText = Add<TextMeshProUGUI>("PopupPrice", popup);
         ui.uiShopPopup.okButton = Btn("PopupOkButton", popup);
         ui.uiShopPopup.cancelButton = Btn("PopupCancelButton", popup);
         ui.uiShopPopup.coinHUD = (RectTransform)coinCounter.transform;
@@ -313,9 +309,9 @@ public class Program
 
         GameObject darkLayer = Ui("DarkLayer", null);
         ui.darkLayer = darkLayer.AddComponent<DarkLayerController>();
-        ui.darkLayer.layerFade = Ui("DarkFade", darkLayer).AddComponent<Image>();
+        ui.darkLayer.layerFade = Add<Image>("DarkFade", darkLayer);
         ui.darkLayer.layerFade.color = Color.clear;
-        ui.darkLayer.layerSlide = Ui("DarkSlide", darkLayer).AddComponent<Image>();
+        ui.darkLayer.layerSlide = Add<Image>("DarkSlide", darkLayer);
         ui.darkLayer.layerFade.gameObject.SetActive(false);
         ui.darkLayer.layerSlide.gameObject.SetActive(false);
 
@@ -348,9 +344,14 @@ public class Program
         return go;
     }
 
+    static T Add<T>(string name, GameObject parent, float x = 0) where T : Component, new()
+    {
+        return Ui(name, parent, x).AddComponent<T>();
+    }
+
     static Text Txt(string name, GameObject parent, string text)
     {
-        Text t = Ui(name, parent).AddComponent<Text>();
+        Text t = Add<Text>(name, parent);
         t.text = text;
         return t;
     }

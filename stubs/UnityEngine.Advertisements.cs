@@ -17,19 +17,15 @@ public class ShowOptions
 
 public static class Advertisement
 {
-    public static bool isInitialized { get; private set; }
+    static bool isInitialized;
 
     public static void Initialize(string gameId, bool testMode = false) => isInitialized = true;
 
     public static bool IsReady() => isInitialized;
-
-    public static bool IsReady(string placementId) => isInitialized;
 
     public static void Show(string placementId, ShowOptions options)
     {
         Console.WriteLine("ad: " + placementId + " watched");
         options?.resultCallback?.Invoke(ShowResult.Finished);
     }
-
-    public static void Reset() => isInitialized = false;
 }

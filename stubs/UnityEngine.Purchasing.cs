@@ -6,29 +6,23 @@ namespace UnityEngine.Purchasing;
 
 public enum PurchaseProcessingResult
 {
-    Complete,
-    Pending
+    Complete
 }
 
 public enum InitializationFailureReason
 {
-    PurchasingUnavailable,
-    NoProductsAvailable,
-    AppNotKnown
+    PurchasingUnavailable
 }
 
 public enum PurchaseFailureReason
 {
-    PurchasingUnavailable,
-    UserCancelled,
     PaymentDeclined,
     Unknown
 }
 
 public enum ProductType
 {
-    Consumable,
-    NonConsumable
+    Consumable
 }
 
 public interface IStoreListener

@@ -11,8 +11,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
-        public void RemoveAllListeners() => listeners.Clear();
-
         public void Invoke()
         {
             foreach (var l in listeners.ToArray())
@@ -61,7 +59,7 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform => transform as RectTransform;
 
-        public void SetNativeSize() => rectTransform.sizeDelta = Vector2.one;
+        public void SetNativeSize() => rectTransform.sizeDelta = new Vector2(1, 1);
     }
 
     public class Text : Behaviour

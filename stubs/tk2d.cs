@@ -28,11 +28,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public tk2dSpriteAnimationClip[] clips;
     public System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
     float clock;
-    bool paused;
+    bool paused, playing;
 
     public tk2dSpriteAnimationClip DefaultClip => clips != null && clips.Length > 0 ? clips[0] : null;
     public tk2dSpriteAnimationClip CurrentClip { get; private set; }
-    public bool Playing { get; private set; }
 
     public void Play(string name) => PlayFromFrame(name, 0);
 
@@ -61,7 +60,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
         {
             CurrentClip = clip;
             clock = frame / clip.fps;
-            Playing = true;
+            playing = true;
         }
     }
 
@@ -75,12 +74,12 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     void Update()
     {
-        if (Playing && !paused)
+        if (playing && !paused)
         {
             clock += Time.deltaTime;
             if (!CurrentClip.loop && clock >= CurrentClip.frameCount / CurrentClip.fps)
             {
-                Playing = false;
+                playing = false;
                 AnimationCompleted?.Invoke(this, CurrentClip);
             }
         }

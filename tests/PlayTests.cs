@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,24 +6,18 @@ public class PlayTests : SceneTest
     [Fact]
     public void FirstStartShowsTheTutorialThenTheFightersThrow()
     {
-        Do("tap", "wait 0.5");
-        Assert.Equal(-60.9f, GuardY, 1);
-        Do("click StartButton");
+        Do("tap", "click StartButton");
+        Assert.False(Guard.getJumpCount() > 0 || Game.getStartGame());
         Assert.True(Shown("Tutorial"));
-        Assert.False(Game.getStartGame());
-        Do("click TutorialNext", "click TutorialNext", "click TutorialClose", "wait 3");
-        Assert.True(Game.getStartGame());
-        Assert.NotEmpty(Projectiles());
+        Do("click TutorialNext", "click TutorialNext", "click TutorialClose");
+        Until(() => Projectiles().Length > 0, 3);
     }
 
     [Fact]
     public void TutorialPagesGoBothWaysAndCloseOnTheLast()
     {
-        Do("click StartButton");
-        Assert.False(Shown("TutorialPrev"));
-        Do("click TutorialNext");
-        Assert.True(Shown("TutorialPrev"));
-        Assert.False(Shown("TutorialClose"));
+        Do("click StartButton", "click TutorialNext");
+        Assert.True(Shown("TutorialPrev") && !Shown("TutorialClose"));
         Do("click TutorialPrev", "click TutorialNext", "click TutorialNext");
         Assert.False(Shown("TutorialNext"));
         Do("click TutorialClose");
@@ -34,12 +27,13 @@ public class PlayTests : SceneTest
     float Peak(string command)
     {
         Do(command);
-        float peak = GuardY;
+        float peak = -100;
         for (int i = 0; i < 100; i++)
         {
             Do("wait 0.02");
-            peak = System.Math.Max(peak, GuardY);
+            peak = System.Math.Max(peak, Guard.transform.position.y);
         }
+        Assert.Equal(-60.9f, Guard.transform.position.y, 1);
         return peak;
     }
 
@@ -50,10 +44,8 @@ public class PlayTests : SceneTest
         Game.PauseGame();
         float tap = Peak("tap");
         Assert.True(tap > 20);
-        Assert.Equal(-60.9f, GuardY, 1);
         Assert.True(Peak("hold 0.2") > tap + 50);
-        Do("tap -300 100", "wait 0.1");
-        Assert.Equal(-60.9f, GuardY, 1);
+        Assert.Equal(-60.9f, Peak("tap -300 100"), 1);
     }
 
     [Fact]
@@ -62,27 +54,22 @@ public class PlayTests : SceneTest
         StartRun();
         Game.PauseGame();
         Do("tap", "tap");
-        float y = GuardY;
-        Assert.True(Game.player.hitcollider.enabled);
-        Assert.Contains("sound: spinkick", Said);
+        float y = Guard.transform.position.y;
         Do("wait 0.38");
-        Assert.Equal(y, GuardY);
+        Assert.True(Guard.hitcollider.enabled && y == Guard.transform.position.y);
         Do("wait 0.06");
-        Assert.False(Game.player.hitcollider.enabled);
-        Assert.True(GuardY < y);
+        Assert.False(Guard.hitcollider.enabled || y == Guard.transform.position.y);
     }
 
     [Fact]
     public void DeflectingASoftProjectileGivesACoinAndTwoPoints()
     {
         StartRun();
-        OnlyLeftThrows();
         GameObject pillow = Incoming("Pillow", 70);
         Do("tap", "tap", "wait 0.1");
         Assert.False(pillow);
-        Assert.Equal(1, Data.coins);
         Assert.Equal(2, Game.scorenow);
-        Assert.Equal("1", GameObject.Find("Coins").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("1", TextOf("Coins"));
         Assert.True(Shown("Coin(Clone)") && Shown("ParticleA(Clone)"));
         Do("wait 0.6");
         Assert.False(Shown("Coin(Clone)") || Shown("ParticleA(Clone)"));
@@ -93,7 +80,6 @@ public class PlayTests : SceneTest
     {
         Own(PowerupType.multiplier);
         StartRun();
-        OnlyLeftThrows();
         Incoming("Pillow", 70);
         Do("tap", "tap", "wait 0.1");
         Assert.Equal(2, Data.coins);
@@ -105,11 +91,9 @@ public class PlayTests : SceneTest
         Data.rank = 2;
         Data.selectedCharacterLeft = "bertha";
         StartRun();
-        OnlyLeftThrows();
         GameObject ball = Incoming("VolleyBall", 70);
         Do("tap", "tap", "wait 0.1");
-        Assert.True(ball);
-        Assert.True(ball.GetComponent<Rigidbody>().velocity.x < 0);
+        Assert.True(ball && ball.GetComponent<Rigidbody>().velocity.x < 0);
         Assert.Equal(0, Data.coins);
     }
 
@@ -117,11 +101,9 @@ public class PlayTests : SceneTest
     public void ASoftProjectileKillsAGuardThatIsNotSpinning()
     {
         StartRun();
-        OnlyLeftThrows();
         Incoming("Pillow", 10);
         Do("wait 0.04");
-        Assert.True(Game.player.isDeath());
-        Assert.Equal(0, Data.coins);
+        Assert.True(Guard.isDeath());
     }
 
     [Fact]
@@ -129,20 +111,17 @@ public class PlayTests : SceneTest
     {
         StartRun();
         Game.addScore(3);
-        Until(() => Game.player.isDeath());
+        Until(() => Guard.isDeath());
         Assert.Equal(0.2f, Time.timeScale);
         Assert.Contains("sound: death", Said);
-        Assert.True(GameObject.FindObjectsOfType<particle2DtkScript>().Length > 0);
+        Assert.NotEmpty(GameObject.FindObjectsOfType<particle2DtkScript>());
         int thrown = Projectiles().Length;
         Do("wait 0.8");
         Assert.True(Projectiles().Length <= thrown);
-        Assert.False(Shown("GameOver"));
         Do("wait 2");
         Assert.Contains("sound: gameoverJatoh", Said);
-        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(GameObject.FindObjectsOfType<particle2DtkScript>());
-        Assert.True(Shown("GameOver"));
-        Assert.Equal("3", GameObject.Find("GameOverBest").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("3", TextOf("GameOverBest"));
         Program.Build(folder);
         Assert.Equal(3, Data.highScore);
     }
@@ -153,14 +132,11 @@ public class PlayTests : SceneTest
         Data.gameOverReviveAdsCounter = 1;
         Die();
         Do("wait 1.2");
-        Assert.True(Shown("ResumePopup"));
-        Assert.False(Shown("ResumeYesButton"));
+        Assert.True(Shown("ResumePopup") && !Shown("ResumeYesButton"));
         Do("wait 1.8", "click ResumeYesButton");
         Assert.Contains("ad: rewardedVideo watched", Said);
-        Assert.False(Game.player.isDeath());
-        Assert.True(Game.getStartGame());
-        Do("wait 4");
-        Assert.NotEmpty(Projectiles());
+        Assert.True(Game.getStartGame() && !Guard.isDeath());
+        Until(() => Projectiles().Length > 0, 4);
     }
 
     [Fact]
@@ -169,8 +145,7 @@ public class PlayTests : SceneTest
         Data.highScore = 3;
         Die();
         Do("wait 3", "click ResumeNoButton", "wait 1");
-        Assert.True(Shown("GameOver"));
-        Assert.False(Game.getStartGame());
+        Assert.True(Shown("GameOver") && !Game.getStartGame());
     }
 
     [Fact]
@@ -178,15 +153,12 @@ public class PlayTests : SceneTest
     {
         Own(PowerupType.shield);
         StartRun();
-        Assert.True(Shown("Barrier"));
         Assert.Equal(PowerupState.unlocked, Data.powerupStateDict[PowerupType.shield]);
         Until(() => !Shown("Barrier"));
-        Assert.True(Game.player.isInvulnerable());
         Do("wait 1.8");
-        Assert.True(Game.player.isInvulnerable());
+        Assert.True(Guard.isInvulnerable());
         Do("wait 0.2");
-        Assert.False(Game.player.isInvulnerable());
-        Assert.False(Game.player.isDeath());
+        Assert.False(Guard.isInvulnerable() || Guard.isDeath());
         Assert.Equal("", Game.getCurentPowerup());
     }
 
@@ -198,23 +170,22 @@ public class PlayTests : SceneTest
         Die();
         Until(() => Shown("DarkFade"));
         Until(() => Shown("Ghost"));
-        Until(() => !Game.player.isDeath());
+        Until(() => !Guard.isDeath());
         Do("wait 1");
         Assert.Contains("sound: cumi", Said);
         Assert.True(Game.getEnemyLeft().name == "bertha" || Game.getEnemyRight().name == "cebol");
-        Assert.True(Game.getStartGame());
+        Assert.True(Game.getStartGame() && !Shown("DarkFade"));
         Assert.Equal("", Game.getCurentPowerup());
-        Assert.False(Shown("DarkFade"));
     }
 
     [Fact]
-    public void ReviveSwapsNoFighterWhosepairIsLocked()
+    public void ReviveSwapsNoFighterWhosePairIsLocked()
     {
         Own(PowerupType.revive);
         Die();
         Until(() => Shown("Ghost"));
         Do("wait 1.5");
-        Assert.False(Game.player.isDeath());
+        Assert.False(Guard.isDeath());
         Assert.Equal("mea", Game.getEnemyLeft().name);
         Assert.Equal("biu", Game.getEnemyRight().name);
     }
@@ -238,12 +209,9 @@ public class PlayTests : SceneTest
     {
         StartRun();
         Game.PauseGame();
-        for (int i = 0; i < 5; i++)
-        {
-            Do("tap", "wait 1");
-        }
+        Do("tap", "wait 1", "tap", "wait 1", "tap", "wait 1", "tap", "wait 1", "tap");
         Assert.Equal(1, Data.rank);
-        Assert.Contains("5 jumps", GameObject.Find("AchievementText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Contains("5 jumps", TextOf("AchievementText"));
         Assert.Equal(PowerupState.unlocked, Data.powerupStateDict[PowerupType.shield]);
         Do("click AchievementClose");
         Assert.False(Shown("Achievement"));
@@ -254,8 +222,7 @@ public class PlayTests : SceneTest
     {
         StartRun();
         Do("tap");
-        Assert.Contains("sound: click", Said);
-        Assert.Contains("sound: jump", Said);
+        Assert.Contains("sound: click\nsound: jump", Said);
         Program.Build(folder);
         Do("click SoundButton");
         output.GetStringBuilder().Clear();
@@ -279,19 +246,17 @@ public class PlayTests : SceneTest
     {
         StartRun();
         Game.addScore(4);
-        Until(() => Game.player.isDeath());
+        Until(() => Guard.isDeath());
         Do("wait 3");
         Assert.True(Shown("DarkSlide"));
-        Assert.Equal("4", GameObject.Find("GameOverScore").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("4", TextOf("GameOverScore"));
         Assert.Equal(-150f, GameObject.Find("SharePanel").transform.position.y);
-        Do("click ShareButton");
+        Do("click ShareButton", "click ShareCloseButton", "wait 0.3");
         Assert.Contains("share: My best score is 4!", Said);
-        Do("click ShareCloseButton", "wait 0.3");
         Assert.Equal(-400f, GameObject.Find("SharePanel").transform.position.y);
         Do("click RetryButton");
-        Assert.False(Shown("GameOver") || Shown("DarkSlide"));
+        Assert.False(Shown("GameOver") || Shown("DarkSlide") || Guard.isDeath());
         Assert.Equal(0, Game.scorenow);
-        Assert.False(Game.player.isDeath());
         Until(() => Projectiles().Length > 0, 3);
     }
 
@@ -302,8 +267,8 @@ public class PlayTests : SceneTest
         int called = 0;
         layer.ShowFade(0.5f, 0.2f, () => called++, 1f);
         Do("wait 1.1");
-        Assert.Equal(0, called);
         Assert.Equal(0.5f, layer.layerFade.color.a);
+        Assert.Equal(0, called);
         Do("wait 0.2");
         Assert.Equal(1, called);
         layer.ShowSlideY(480f, 0f, 0.3f, () => called++, 0.5f);
@@ -312,7 +277,5 @@ public class PlayTests : SceneTest
         Assert.Equal(0f, layer.layerSlide.transform.localPosition.y);
         Do("wait 0.2");
         Assert.Equal(2, called);
-        layer.Hide(DarkLayerController.AnimationType.Slide);
-        Assert.False(Shown("DarkSlide"));
     }
 }

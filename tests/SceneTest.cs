@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,12 +29,23 @@ public class SceneTest : IDisposable
 
     protected static GameControllerScript Game => GameControllerScript.Instance;
     protected static SaveData Data => SaveDataManager.data;
-    protected static float GuardY => Game.player.transform.position.y;
+    protected static playerScript Guard => Game.player;
     protected string Said => output.ToString();
 
     protected static bool Shown(string name)
     {
         return GameObject.Find(name) != null;
+    }
+
+    protected static string TextOf(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<TMPro.TextMeshProUGUI>().text;
+    }
+
+    protected static string SpriteOf(string name)
+    {
+        return GameObject.Find(name).GetComponent<Image>().sprite.name;
     }
 
     protected static void Do(params string[] commands)
@@ -56,11 +68,6 @@ public class SceneTest : IDisposable
         Do("click StartButton", "wait 0.1");
     }
 
-    protected static void OnlyLeftThrows()
-    {
-        Game.getEnemyRight().GetComponent<enemyBasic>().stop();
-    }
-
     protected static GameObject[] Projectiles()
     {
         return GameObject.FindGameObjectsWithTag("Projectile").Concat(GameObject.FindGameObjectsWithTag("ProjectileSoft")).ToArray();
@@ -76,16 +83,18 @@ public class SceneTest : IDisposable
         }
     }
 
+    // the left fighter's throw comes within the distance of the guard; the right one does not throw
     protected static GameObject Incoming(string name, float distance)
     {
+        Game.getEnemyRight().GetComponent<enemyBasic>().stop();
         GameObject found = null;
-        Until(() => (found = Projectiles().FirstOrDefault(p => p.name == name + "(Clone)" && Math.Abs(p.transform.position.x) < distance)) != null);
+        Until(() => (found = Projectiles().FirstOrDefault(p => p.name == name + "(Clone)" && p.transform.position.x > -distance)) != null);
         return found;
     }
 
     protected static void Die()
     {
         StartRun();
-        Until(() => Game.player.isDeath());
+        Until(() => Guard.isDeath());
     }
 }

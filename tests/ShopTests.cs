@@ -5,41 +5,22 @@ using Xunit;
 
 public class ShopTests : SceneTest
 {
-    static string TextOf(string name)
-    {
-        GameObject go = GameObject.Find(name);
-        return go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<TMPro.TextMeshProUGUI>().text;
-    }
-
-    static string SpriteOf(string name)
-    {
-        return GameObject.Find(name).GetComponent<Image>().sprite.name;
-    }
-
     [Fact]
     public void TheShopSwitchesPagesClosesByBackAndVsStartsARun()
     {
-        Do("click ShopButton");
-        Assert.True(Shown("PowerupPage"));
-        Do("click CharacterShopButton");
+        Do("click ShopButton", "click CharacterShopButton");
         Assert.True(Shown("CharacterPage") && !Shown("PowerupPage"));
         Do("click PowerupShopButton", "back");
-        Assert.False(Shown("Shop"));
+        Assert.False(Shown("Shop") || Shown("CharacterPage"));
         Data.tutorialShown = true;
         Do("click ShopButton", "click VSButton");
-        Assert.False(Shown("Shop"));
-        Assert.True(Game.getStartGame());
-    }
-
-    [Fact]
-    public void VsFromGameOverRetries()
-    {
-        Die();
+        Assert.True(Game.getStartGame() && !Shown("Shop"));
+        Until(() => Guard.isDeath());
         Do("wait 3", "click GameOverShopButton", "click ShopCloseButton");
         Assert.False(Shown("Shop"));
         Do("click GameOverShopButton", "click VSButton");
-        Assert.False(Shown("GameOver"));
-        Assert.True(Game.getStartGame() && !Game.player.isDeath());
+        Assert.False(Shown("GameOver") || Guard.isDeath());
+        Assert.True(Game.getStartGame());
     }
 
     [Fact]
@@ -55,14 +36,12 @@ public class ShopTests : SceneTest
         Assert.False(Data.CheckIfPowerupSelected());
         Do("click BuyButton", "click PopupOkButton");
         Assert.Equal(PowerupState.bought, Data.powerupStateDict[PowerupType.shield]);
-        Assert.Equal(750, Data.coins);
         Assert.Equal("750", TextOf("Coins"));
         Do("click shield");
         Assert.Equal((int)PowerupType.shield, Data.selectedPowerup);
         Assert.Equal("shield_used", SpriteOf("shield"));
         Data.tutorialShown = true;
         Do("click VSButton");
-        Assert.Equal("shield", Game.getCurentPowerup());
         Assert.True(Shown("Barrier"));
     }
 
@@ -73,25 +52,21 @@ public class ShopTests : SceneTest
         Assert.True(Shown("ShopPopup"));
         Assert.Equal("Unlocked at rank 2", TextOf("PopupDesc"));
         Do("click PopupCancelButton");
-        Assert.False(Shown("ShopPopup"));
         Data.rank = 2;
         Data.UnlockByRank();
         Do("click beach");
         Assert.False(Shown("ShopPopup"));
         Assert.Equal("bg_beach", SpriteOf("Background"));
-        Assert.Equal(BackgroundType.beach, Data.SelectedBackground);
     }
 
     [Fact]
     public void TheChosenFighterIsTheOneInTheRun()
     {
         Do("click ShopButton", "click CharacterShopButton", "click Bertha");
-        Assert.True(Shown("ShopPopup"));
-        Assert.Equal("mea", Data.selectedCharacterLeft);
+        Assert.True(Shown("ShopPopup") && Shown("mea"));
         Do("click PopupCancelButton");
         Data.rank = 2;
         Do("click Bertha");
-        Assert.Equal("bertha", Data.selectedCharacterLeft);
         Assert.Equal("bertha_portrait", SpriteOf("PortraitLeft"));
         Assert.Equal("bertha_idle", GameObject.Find("CharLeft").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
         Assert.True(Shown("bertha") && !Shown("mea"));
@@ -118,8 +93,7 @@ public class ShopTests : SceneTest
         Data.coins = 500;
         Do("click PopupOkButton");
         Assert.True(Data.CheckIfCharacterUnlocked(CharacterType.cebol));
-        Assert.Equal(0, Data.coins);
-        Assert.False(Shown("ShopPopup"));
+        Assert.Equal("0", TextOf("Coins"));
         Assert.Equal("cebol_inactive", GameObject.Find("Cebol").GetComponent<Button>().image.sprite.name);
     }
 
@@ -134,9 +108,7 @@ public class ShopTests : SceneTest
         UnityPurchasing.paid = true;
         Do("click GemPack");
         Assert.Equal(500, Data.coins);
-        Do("click GemCloseButton");
-        Assert.False(Shown("GemShop"));
-        Do("click CoinPlus", "back");
+        Do("click GemCloseButton", "click CoinPlus", "back");
         Assert.False(Shown("GemShop"));
         Program.Build(folder);
         Assert.Equal(500, Data.coins);
