@@ -107,6 +107,15 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
+    public void AHardProjectileKillsASpinningGuard()
+    {
+        StartRun();
+        Incoming("Knife", 70);
+        Do("tap", "tap", "wait 0.1");
+        Assert.True(Guard.isDeath());
+    }
+
+    [Fact]
     public void AHitKillsTheGuardInSlowMotionThenGameOverSavesTheBest()
     {
         StartRun();
@@ -120,6 +129,7 @@ public class PlayTests : SceneTest
         Assert.True(Projectiles().Length <= thrown);
         Do("wait 2");
         Assert.Contains("sound: gameoverJatoh", Said);
+        Assert.False(Shown("ResumePopup"));
         Assert.Empty(GameObject.FindObjectsOfType<particle2DtkScript>());
         Assert.Equal("3", TextOf("GameOverBest"));
         Program.Build(folder);
@@ -198,10 +208,13 @@ public class PlayTests : SceneTest
         Until(() => Shown("Laser(Clone)"));
         float fired = Time.time;
         Assert.True(Shown("CutinLeft") && Game.isLaser() && Game.isSuperMove());
+        Game.setWaitSuperRevive(true);
         Until(() => !Shown("Laser(Clone)"));
         Assert.Equal(0.6f, Time.time - fired, 1);
+        Assert.False(Shown("Smoke"));
         Do("wait 0.02");
         Assert.False(Shown("CutinLeft") || Game.isSuperMove());
+        Assert.True(Shown("Smoke"));
     }
 
     [Fact]

@@ -83,12 +83,18 @@ public class SceneTest : IDisposable
         }
     }
 
-    // the left fighter's throw comes within the distance of the guard; the right one does not throw
+    // a throw of that name comes within the distance of the guard; the other fighter does not throw
     protected static GameObject Incoming(string name, float distance)
     {
-        Game.getEnemyRight().GetComponent<enemyBasic>().stop();
+        foreach (enemyBasic fighter in GameObject.FindObjectsOfType<enemyBasic>())
+        {
+            if (fighter.projectile.name != name)
+            {
+                fighter.stop();
+            }
+        }
         GameObject found = null;
-        Until(() => (found = Projectiles().FirstOrDefault(p => p.name == name + "(Clone)" && p.transform.position.x > -distance)) != null);
+        Until(() => (found = Projectiles().FirstOrDefault(p => p.name == name + "(Clone)" && Math.Abs(p.transform.position.x) < distance)) != null);
         return found;
     }
 

@@ -120,7 +120,9 @@ public class ShopTests : SceneTest
         Data.rank = 2;
         Do("click ShopButton", "click CharacterShopButton", "click Bertha", "click ShopCloseButton");
         Game.addCoin(7);
+        Do("click StartButton");
         Program.Build(folder);
+        Assert.True(Data.tutorialShown);
         Assert.Equal(7, Data.coins);
         Assert.Equal(2, Data.rank);
         Assert.Equal("bertha", Data.selectedCharacterLeft);
