@@ -96,7 +96,7 @@ public class Program
             }
             if (b is playerScript || b is enemyBasic)
             {
-                Console.WriteLine(b.name + " at " + Math.Round(b.transform.position.x) + " " + Math.Round(b.transform.position.y));
+                Console.WriteLine(b.name + " at " + Math.Round(b.transform.position.x) + " " + Math.Round(b.transform.position.y) + (b is playerScript && ((playerScript)b).parBarrier.activeSelf ? " behind a barrier" : ""));
             }
         }
         foreach (string tag in new[] { "Projectile", "ProjectileSoft" })
