@@ -86,9 +86,9 @@ public class Program
             {
                 Console.WriteLine(b.name + ": " + (b is Text ? ((Text)b).text : ((TextMeshProUGUI)b).text));
             }
-            if (b is Image && ((Image)b).sprite != null && b.GetComponent<Button>() == null)
+            if (b is Image && b.GetComponent<Button>() == null)
             {
-                Console.WriteLine(b.name + ": " + ((Image)b).sprite.name);
+                Console.WriteLine(b.name + ": " + (((Image)b).sprite != null ? ((Image)b).sprite.name : "shade " + ((Image)b).color.a));
             }
             if (b is Button)
             {
