@@ -94,9 +94,10 @@ public class Program
             {
                 Console.WriteLine("[" + b.name + "]");
             }
-            if (b is playerScript || b is enemyBasic)
+            if (b is tk2dSprite || b is enemyBasic || b is pandaScript || b is particleScript || b is particle2DtkScript)
             {
-                Console.WriteLine(b.name + " at " + Math.Round(b.transform.position.x) + " " + Math.Round(b.transform.position.y) + (b is playerScript && ((playerScript)b).parBarrier.activeSelf ? " behind a barrier" : ""));
+                playerScript player = b.GetComponent<playerScript>();
+                Console.WriteLine(b.name + " at " + Math.Round(b.transform.position.x) + " " + Math.Round(b.transform.position.y) + (player != null && player.parBarrier.activeSelf ? " behind a barrier" : ""));
             }
         }
         foreach (string tag in new[] { "Projectile", "ProjectileSoft" })
