@@ -41,7 +41,7 @@ public class AdsScript : MonoBehaviour
         else
         {
             GameControllerScript.Instance.prepareGameOver();
+            GameControllerScript.Instance.UnpauseGame();
         }
-        GameControllerScript.Instance.UnpauseGame();
     }
 }

@@ -163,11 +163,10 @@ public class GameControllerScript : MonoBehaviour {
 	}
 
 	public void resetGame() {
-		foreach(GameObject projectile in GameObject.FindGameObjectsWithTag("Projectile")) {
-			Destroy(projectile);
-		}
-		foreach(GameObject projectile in GameObject.FindGameObjectsWithTag("ProjectileSoft")) {
-			Destroy(projectile);
+		foreach(string tag in new string[] { "Projectile", "ProjectileSoft" }) {
+			foreach(GameObject projectile in GameObject.FindGameObjectsWithTag(tag)) {
+				Destroy(projectile);
+			}
 		}
 		if(reviving) {
 			reviving = false;
