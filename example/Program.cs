@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +11,7 @@ using TMPro;
 public class Program
 {
     const float frame = 0.02f;
+    const string usage = "commands: tap [x y], hold SECONDS, wait SECONDS, click NAME, back, screen";
     static GameObject scene;
 
     public static void Main(string[] args)
@@ -18,7 +20,14 @@ public class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Do(line);
+            try
+            {
+                Do(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(usage);
+            }
         }
     }
 
@@ -33,13 +42,15 @@ public class Program
         {
             case "tap":
             case "hold":
-                Input.Press(words.Length > 2 ? new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0) : Vector3.zero);
-                Wait(words[0] == "hold" ? float.Parse(words[1]) : frame);
+                Vector3 point = words.Length > 2 ? new Vector3(Number(words[1]), Number(words[2]), 0) : Vector3.zero;
+                float seconds = words[0] == "hold" ? Number(words[1]) : frame;
+                Input.Press(point);
+                Wait(seconds);
                 Input.Release();
                 Wait(frame);
                 break;
             case "wait":
-                Wait(float.Parse(words[1]));
+                Wait(Number(words[1]));
                 break;
             case "click":
                 GameObject target = GameObject.Find(words[1]);
@@ -60,9 +71,14 @@ public class Program
                 Screen();
                 break;
             default:
-                Console.WriteLine("commands: tap [x y], hold SECONDS, wait SECONDS, click NAME, back, screen");
+                Console.WriteLine(usage);
                 break;
         }
+    }
+
+    static float Number(string word)
+    {
+        return float.Parse(word, NumberStyles.Float, CultureInfo.InvariantCulture);
     }
 
     static void Wait(float seconds)

@@ -133,7 +133,7 @@ public class UIShopCharacterManager : MonoBehaviour
             {
                 charPortraitLeft.sprite = charBerthaButton.characterData.portraitSprite;
                 
-                GameControllerScript.Instance.uiManager.cutinleft.GetComponent<tk2dSprite>().spriteId = 97;
+                GameControllerScript.Instance.uiManager.cutinleft.GetComponent<tk2dSprite>().spriteId = 302;
 				showPopup = false;
             }
             else

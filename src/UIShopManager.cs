@@ -36,7 +36,7 @@ public class UIShopManager : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        uiShopPowerupAndBackgroundManager.Show();
+        UpdateState(State.powerup);
 
         GameControllerScript.Instance.updateCoin();
         GameControllerScript.Instance.AddBackKeyAction(CloseButtonDown, false);

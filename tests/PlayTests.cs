@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -44,7 +45,9 @@ public class PlayTests : SceneTest
         Game.PauseGame();
         float tap = Peak("tap");
         Assert.True(tap > 20);
+        CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = ",", NumberGroupSeparator = "." } };
         Assert.True(Peak("hold 0.2") > tap + 50);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Assert.Equal(-60.9f, Peak("tap -300 100"), 1);
     }
 

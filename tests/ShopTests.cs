@@ -12,6 +12,8 @@ public class ShopTests : SceneTest
         Assert.True(Shown("CharacterPage") && !Shown("PowerupPage"));
         Do("click PowerupShopButton", "back");
         Assert.False(Shown("Shop") || Shown("CharacterPage"));
+        Do("click ShopButton", "click CharacterShopButton", "back", "click ShopButton");
+        Assert.True(Shown("PowerupPage") && Shown("CharacterShopButton") && !Shown("CharacterPage"));
         Data.tutorialShown = true;
         Do("click ShopButton", "click VSButton");
         Assert.True(Game.getStartGame() && !Shown("Shop"));
@@ -70,6 +72,7 @@ public class ShopTests : SceneTest
         Assert.Equal("bertha_portrait", SpriteOf("PortraitLeft"));
         Assert.Equal("bertha_idle", GameObject.Find("CharLeft").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
         Assert.True(Shown("bertha") && !Shown("mea"));
+        Assert.NotEqual(97, Game.uiManager.cutinleft.GetComponent<tk2dSprite>().spriteId);
         Data.tutorialShown = true;
         Do("click VSButton");
         Assert.Equal("bertha", Game.getEnemyLeft().name);
