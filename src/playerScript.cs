@@ -96,7 +96,6 @@ public class playerScript : MonoBehaviour {
 	private void checkCollisionRay ()
 	{
 		Vector3 point = new Vector3 (transform.position.x, box.center.y, 0);
-		Ray ray = new Ray (point, Vector3.down);
 		float kalivar =1.4f;
 
 		if (death) {
@@ -353,7 +352,6 @@ public class playerScript : MonoBehaviour {
 		shadowanim.Resume();
 		airfreezed = false;
 		falling = false;
-		GameObject ground = GameObject.FindGameObjectWithTag ("Ground");
 		anim.Play("satpam_idle");
 	}
 
@@ -489,9 +487,6 @@ public class playerScript : MonoBehaviour {
 		jumped = true;
 		onground = false;
 		mentaljatuh = false;
-		
-
-		GameObject ground = GameObject.FindGameObjectWithTag ("Ground");
 	}
 	private void resetTint(){
 		GetComponent<tk2dSprite> ().color = Color.white;
@@ -531,8 +526,7 @@ public class playerScript : MonoBehaviour {
 							} else {
 								Vector2 impactpos = new Vector2(transform.position.x - 5, other.transform.position.y);
 								Transform boom = Instantiate(parImpactMea, impactpos, Quaternion.identity);
-								GameObject boomgam = boom.gameObject;
-								boomgam.transform.localScale = new Vector2(-1.5f,1.5f);
+								boom.localScale = new Vector2(-1.5f,1.5f);
 							}
 						} else {
 							Vector2 impactpos = new Vector2(other.transform.position.x + 5, other.transform.position.y);
@@ -613,16 +607,15 @@ public class playerScript : MonoBehaviour {
 						if(other.transform.position.x < transform.position.x || gamecontroller.GetComponent<GameControllerScript>().isLaser() || gamecontroller.GetComponent<GameControllerScript>().isCallBoomerang()) {
 							if(!gamecontroller.GetComponent<GameControllerScript>().isCallBoomerang()) {
 								Vector2 impactpos = new Vector2(transform.position.x - 5, other.transform.position.y);
-								Transform par = Instantiate(parImpactMea, impactpos, Quaternion.identity);
+								Instantiate(parImpactMea, impactpos, Quaternion.identity);
 							} else {
 								Vector2 impactpos = new Vector2(transform.position.x + 5, other.transform.position.y);
 								Transform boom = Instantiate(parImpactMea, impactpos, Quaternion.identity);
-								GameObject boomgam = boom.gameObject;
-								boomgam.transform.localScale = new Vector2(-1.5f,1.5f);
+								boom.localScale = new Vector2(-1.5f,1.5f);
 							}
 						} else {
 							Vector2 impactpos = new Vector2(other.transform.position.x - 15, other.transform.position.y);
-							Transform par = Instantiate(parImpactBiu, impactpos, Quaternion.identity);
+							Instantiate(parImpactBiu, impactpos, Quaternion.identity);
 						}
 						airfreezed = false;
 						freezetimer = 0;
